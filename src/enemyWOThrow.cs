@@ -5,7 +5,7 @@ using UnityEngine;
 /// Enemy run by an IenemyState1 state machine. It only attacks in melee, and its walking is kept
 /// between leftEdge and rightEdge.
 /// </summary>
-public class enemyWOThrow : character1
+public class enemyWOThrow : character
 {
     private IenemyState1 currentState;
 
