@@ -62,16 +62,35 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Moves the bodies, pushes them out of solid boxes along the shallower axis, then sends the
-        /// contacts that began or ended to both sides.
+        /// Moves the bodies, sends the contacts that began or ended to both sides, then pushes the
+        /// bodies out of solid boxes along the shallower axis. A resting body sinks a little each
+        /// frame, so it keeps touching what it rests on.
         /// </summary>
         internal static void Step(float deltaTime)
         {
             var colliders = Colliders();
-            foreach (var body in Engine.Live<Rigidbody2D>())
+            var bodies = Engine.Live<Rigidbody2D>();
+            foreach (var body in bodies)
             {
                 body.velocity.y -= 9.81f * body.gravityScale * deltaTime;
                 body.transform.position += body.velocity * deltaTime;
+            }
+            var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    var (a, b) = (colliders[i], colliders[j]);
+                    var gap = Gap(a, b);
+                    if (a.gameObject != b.gameObject && !ignored.Contains((a, b)) && gap.x < 0 && gap.y < 0
+                        && (a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null))
+                    {
+                        now.Add((a, b));
+                    }
+                }
+            }
+            foreach (var body in bodies)
+            {
                 var own = body.GetComponent<BoxCollider2D>();
                 if (own == null || !own.enabled || own.isTrigger) continue;
                 foreach (var other in colliders.Where(c => !c.isTrigger && c.gameObject != body.gameObject && !ignored.Contains((own, c))))
@@ -88,21 +107,6 @@ namespace UnityEngine
                     {
                         body.transform.position += new Vector3(-Math.Sign(d.x) * gap.x, 0);
                         if (body.velocity.x * d.x < 0) body.velocity.x = 0;
-                    }
-                }
-            }
-            var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
-            for (int i = 0; i < colliders.Count; i++)
-            {
-                for (int j = i + 1; j < colliders.Count; j++)
-                {
-                    var (a, b) = (colliders[i], colliders[j]);
-                    var gap = Gap(a, b);
-                    // A resting body stays within this skin of what it rests on.
-                    if (a.gameObject != b.gameObject && !ignored.Contains((a, b)) && gap.x <= 0.01f && gap.y <= 0.01f
-                        && (a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null))
-                    {
-                        now.Add((a, b));
                     }
                 }
             }
