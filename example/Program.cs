@@ -26,7 +26,7 @@ public static class Program
                 continue;
             }
             var call = words[0].Split('.');
-            GameObject.Find(call[0]).SendMessage(call[1], words.Length > 1 ? (object)float.Parse(words[1]) : null);
+            GameObject.Find(call[0])?.SendMessage(call[1], words.Length > 1 ? (object)float.Parse(words[1]) : null);
             Engine.Frame(1 / 60f);
         }
     }
