@@ -38,7 +38,7 @@ public static class Program
             return $"menu | coins {Get<Text>("coinText").text} | forest {(GameObject.Find("forestButton") != null ? "unlocked" : "locked")}";
         }
         var hero = player.Instance;
-        string line = $"forest | player {At(hero)} health {Get<Image>("healthBar").fillAmount:0%}{(hero.OnGround ? " grounded" : "")}"
+        string line = $"forest | player {At(hero.gameObject)} health {Get<Image>("healthBar").fillAmount:0%}{(hero.OnGround ? " grounded" : "")}"
             + $" | coins {Get<Text>("coinText").text} | ui {(GameObject.Find("ui") != null ? "shown" : "hidden")}";
         foreach (var name in new[] { "enemy", "thrower" })
         {
@@ -48,9 +48,7 @@ public static class Program
         return line;
     }
 
-    static string At(Component c) => $"({c.transform.position.x:0.0}, {c.transform.position.y:0.0})";
-
-    static string At(GameObject g) => At(g.transform);
+    static string At(GameObject g) => $"({g.transform.position.x:0.0}, {g.transform.position.y:0.0})";
 
     static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
