@@ -82,18 +82,24 @@ public class JobTests
         Assert.Equal("jump", animator.state);
         Assert.True(body.velocity.y > 11);
         Assert.True(GameObject.Find("jumpSound").GetComponent<AudioSource>().isPlaying);
-        Play(5);
+        Play(20);
         Assert.Equal(1, animator.GetLayerWeight(1));
-        Play(25);
+        Assert.True(body.velocity.y > 0);
+        Play(1, KeyCode.Space);
+        Assert.True(body.velocity.y < 11);
+        Play(10);
         Assert.Equal(10, hero.layer);
         Assert.Equal("land", animator.state);
-        Play(1, KeyCode.Space);
-        Assert.True(body.velocity.y < 0);
 
         Play(60);
         Assert.True(Player.OnGround);
         Assert.Equal(0, animator.GetLayerWeight(1));
         Assert.Equal(0, hero.layer);
+        hero.transform.position += new Vector3(0, 3);
+        Play(10);
+        Play(1, KeyCode.Space);
+        Assert.True(body.velocity.y < 0);
+        Play(60);
         Player.BtnJump();
         Assert.Equal(12, body.velocity.y);
     }
