@@ -96,8 +96,8 @@ namespace UnityEngine
                 foreach (var other in colliders.Where(c => !c.isTrigger && c.gameObject != body.gameObject && !ignored.Contains((own, c))))
                 {
                     var gap = Gap(own, other);
-                    Vector3 d = own.transform.position - other.transform.position;
                     if (gap.x >= 0 || gap.y >= 0) continue;
+                    Vector3 d = own.transform.position - other.transform.position;
                     if (gap.y >= gap.x)
                     {
                         body.transform.position += new Vector3(0, -Math.Sign(d.y) * gap.y);
