@@ -53,8 +53,8 @@ public abstract class character : MonoBehaviour
     /// </summary>
     public virtual void throwKnife(int value)
     {
-        GameObject tmp = (GameObject)Instantiate(knifePrefab, knifePos.position, Quaternion.identity);
-        tmp.GetComponent<kunai>().initialize(facingRight ? Vector2.right : Vector2.left);
+        GameObject knife = Instantiate(knifePrefab, knifePos.position, Quaternion.identity);
+        knife.GetComponent<kunai>().initialize(facingRight ? Vector2.right : Vector2.left);
     }
 
     public abstract IEnumerator TakeDamage();

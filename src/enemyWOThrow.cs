@@ -155,8 +155,8 @@ public class enemyWOThrow : character
             {
                 audio.Play();
                 // The coin spawns 2 units above the enemy and ignores the enemy's own collider.
-                GameObject tmp = (GameObject)Instantiate(gameManager.Instance.CoinPrefabs, new Vector3(transform.position.x, transform.position.y + 2), Quaternion.identity);
-                Physics2D.IgnoreCollision(tmp.GetComponent<Collider2D>(), GetComponent<Collider2D>());
+                GameObject coin = Instantiate(gameManager.Instance.CoinPrefabs, new Vector3(transform.position.x, transform.position.y + 2), Quaternion.identity);
+                Physics2D.IgnoreCollision(coin.GetComponent<Collider2D>(), GetComponent<Collider2D>());
                 dropItem = false;
             }
             
