@@ -415,8 +415,7 @@ public class player : character
         // Each coin adds 1 to the saved total immediately, as well as to the in-scene counter.
         if(other.gameObject.tag == "coin")
         {
-            int tmp = PlayerPrefs.GetInt("coins");
-            PlayerPrefs.SetInt("coins", tmp + 1);
+            PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") + 1);
             gameManager.Instance.CollectedCoint += 1;
             Destroy(other.gameObject);
         }
