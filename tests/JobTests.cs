@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of JOBS.md, then the rules they rest on, played on the example's scenes with
+/// One test a job of the game, then the rules they rest on, played on the example's scenes with
 /// frames, keys, clicks and contact messages, as the host plays them.
 /// </summary>
 public class JobTests
